@@ -49,7 +49,7 @@ namespace PELDEBEX.ServerCluster.Depot.Tests
          Assert.NotEmpty(drives);
          Assert.All(drives, drive =>
          {
-            Assert.Matches("^[0-9A-F]+$", drive.VolumeSerialNumber);
+            Assert.Matches("^[0-9]+$", drive.VolumeSerialNumber);
             Assert.NotEqual("0", drive.VolumeSerialNumber);
             Assert.True(drive.TotalSpace > 0);
          });

@@ -1,20 +1,15 @@
-using System.Collections.Generic;
-
+// Stand-in for the obfuscator's string table. The code's strings are hidden there and are not
+// decoded here: every index gives one fixed placeholder, string.Empty.
 namespace StringResources
 {
    /// <summary>
-   /// The obfuscator's string table, with the entries that this library reads.
+   /// Stands in for the obfuscator's string table; returns string.Empty for every index.
    /// </summary>
    internal static class StringLookup
    {
-      private static readonly Dictionary<int, string> strings = new Dictionary<int, string>
-      {
-         { 660, "X" }
-      };
-
       public static string fAoArVyjg(int index)
       {
-         return strings[index];
+         return string.Empty;
       }
    }
 }
