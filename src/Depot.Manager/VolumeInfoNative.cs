@@ -16,7 +16,7 @@ namespace WindowsVolumeInterop
          uint FileSystemFlags = 0u;
          StringBuilder FileSystemNameBuffer = new StringBuilder(256);
          GetVolumeInformation(pathName, VolumeNameBuffer, (uint)VolumeNameBuffer.Capacity, ref VolumeSerialNumber, ref MaximumComponentLength, ref FileSystemFlags, FileSystemNameBuffer, (uint)FileSystemNameBuffer.Capacity);
-         return VolumeSerialNumber.ToString(StringResources.StringLookup.fAoArVyjg(660));
+         return VolumeSerialNumber.ToString(StringResources.StringLookup.GetString(660));
       }
    }
 }

@@ -7,7 +7,7 @@ namespace StringResources
    /// </summary>
    internal static class StringLookup
    {
-      public static string fAoArVyjg(int index)
+      public static string GetString(int index)
       {
          return string.Empty;
       }
