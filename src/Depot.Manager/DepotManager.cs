@@ -22,12 +22,12 @@ namespace PELDEBEX.ServerCluster.Depot
       public static IList<Depot> ListDepots()
       {
          IList<DiskDrive> diskDrives = ListDiskDrives();
-         using Access o = Access.NewAccess(IoCouple.WRITE);
-         IList<Depot> list = DepotOps.ReadAll(o);
+         using Access access = Access.NewAccess(IoCouple.WRITE);
+         IList<Depot> list = DepotOps.ReadAll(access);
 
          foreach (Depot item in list)
          {
-            item.DepotDisks = ReadDepotDisks(o, item.Id, diskDrives);
+            item.DepotDisks = ReadDepotDisks(access, item.Id, diskDrives);
          }
 
          return list;
@@ -140,9 +140,9 @@ namespace PELDEBEX.ServerCluster.Depot
       }
 
 
-      private static IList<DepotDisk> ReadDepotDisks(Access o, Guid depotId, IList<DiskDrive> diskDrives)
+      private static IList<DepotDisk> ReadDepotDisks(Access access, Guid depotId, IList<DiskDrive> diskDrives)
       {
-         IList<DepotDisk> list = DepotDiskOps.ReadByDepotId(o, depotId);
+         IList<DepotDisk> list = DepotDiskOps.ReadByDepotId(access, depotId);
 
          foreach (DepotDisk depotDisk in list)
          {

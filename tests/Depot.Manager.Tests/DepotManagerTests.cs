@@ -110,8 +110,8 @@ namespace PELDEBEX.ServerCluster.Depot.Tests
 
       private static void Execute(string sql, Guid id, string volume)
       {
-         using Access o = Access.NewAccess(IoCouple.WRITE);
-         using NpgsqlCommand command = new NpgsqlCommand(sql, o.Connection);
+         using Access access = Access.NewAccess(IoCouple.WRITE);
+         using NpgsqlCommand command = new NpgsqlCommand(sql, access.Connection);
          command.Parameters.AddWithValue("id", id);
          command.Parameters.AddWithValue("missing", MissingVolume);
          command.Parameters.AddWithValue("volume", volume);

@@ -12,10 +12,10 @@ namespace PELDEBEX.ServerCluster.Database
       /// <summary>
       /// Reads the disks of the given depot, primary first.
       /// </summary>
-      public static IList<DepotDisk> ReadByDepotId(Access o, Guid depotId)
+      public static IList<DepotDisk> ReadByDepotId(Access access, Guid depotId)
       {
          IList<DepotDisk> list = new List<DepotDisk>();
-         using NpgsqlCommand command = new NpgsqlCommand("SELECT volume, root FROM depot_disk WHERE depot_id = @depotId ORDER BY priority", o.Connection);
+         using NpgsqlCommand command = new NpgsqlCommand("SELECT volume, root FROM depot_disk WHERE depot_id = @depotId ORDER BY priority", access.Connection);
          command.Parameters.AddWithValue("depotId", depotId);
          using NpgsqlDataReader reader = command.ExecuteReader();
          while (reader.Read())

@@ -9,10 +9,10 @@ namespace PELDEBEX.ServerCluster.Database
       /// <summary>
       /// Reads every depot of the cluster.
       /// </summary>
-      public static IList<Depot.Depot> ReadAll(Access o)
+      public static IList<Depot.Depot> ReadAll(Access access)
       {
          IList<Depot.Depot> list = new List<Depot.Depot>();
-         using NpgsqlCommand command = new NpgsqlCommand("SELECT id FROM depot", o.Connection);
+         using NpgsqlCommand command = new NpgsqlCommand("SELECT id FROM depot", access.Connection);
          using NpgsqlDataReader reader = command.ExecuteReader();
          while (reader.Read())
          {
